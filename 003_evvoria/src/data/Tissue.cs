@@ -19,7 +19,13 @@ namespace evvoria.data
         /// <param name="numberOfCells"></param>
         public Tissue(int numberOfCells)
         {
+            _cells = new List<Cell>();
 
+            // One row along the x axis from the origin, cells of radius 1 touching.
+            for (int i = 0; i < numberOfCells; i++)
+            {
+                _cells.Add(new Cell(new Point(2 * i, 0), 1));
+            }
         }
 
         /// <summary>

@@ -1,0 +1,9 @@
+using System;
+
+namespace Cactus.Data.Model
+{
+    public class Profession
+    {
+        public virtual Guid Id { get; set; }
+    }
+}

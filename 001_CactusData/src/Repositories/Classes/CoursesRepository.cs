@@ -56,9 +56,9 @@ namespace Cactus.Data.Repositories.Classes
         public void DropCourse(ISession session, User user, Course course)
         {
 
-            // SingleOrDefault throws if the user has more than one join row for this course,
-            // including rows already marked unjoined.
-            JoinCourse join = session.Query<JoinCourse>().SingleOrDefault(j => j.Course == course && j.User == user);
+            // Only the active join is looked up, so a course the user is not in, or has already
+            // dropped, throws below whatever unjoined rows were left before.
+            JoinCourse join = session.Query<JoinCourse>().SingleOrDefault(j => j.Course == course && j.User == user && j.Unjoined == false);
 
             if (join == null) throw new NullReferenceException("User in this course");
 

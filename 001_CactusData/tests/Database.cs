@@ -25,7 +25,7 @@ namespace Cactus.Data.Tests
             })
             .AddCactusMapping();
 
-        private static readonly Lazy<ISessionFactory> Factory = new Lazy<ISessionFactory>(Configuration.BuildSessionFactory);
+        private static readonly ISessionFactory Factory = Configuration.BuildSessionFactory();
 
         private readonly SQLiteConnection _connection = new SQLiteConnection("Data Source=:memory:");
 
@@ -35,7 +35,7 @@ namespace Cactus.Data.Tests
         {
             _connection.Open();
             new SchemaExport(Configuration).Execute(false, true, false, _connection, null);
-            Session = Factory.Value.WithOptions().Connection(_connection).OpenSession();
+            Session = Factory.WithOptions().Connection(_connection).OpenSession();
             Session.BeginTransaction();
         }
 

@@ -39,7 +39,7 @@ namespace Cactus.Data.Tests
             using var db = new Database();
             var ann = db.NewUser("ann");
             var cooking = _groups.CreateGroup(db.Session, "Cooking", "", ann, false);
-            var baking = _groups.CreateGroup(db.Session, "Baking", "", ann, false);
+            _groups.CreateGroup(db.Session, "Baking", "", ann, false);
             _groups.CreateGroup(db.Session, "Cooking club", "", ann, true);
 
             Assert.Equal(new[] { cooking }, _groups.SearchGroups(db.Session, "Cook"));

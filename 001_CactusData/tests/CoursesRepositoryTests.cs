@@ -51,6 +51,8 @@ namespace Cactus.Data.Tests
             _courses.AddCourse(db.Session, ann, course);
             _courses.DropCourse(db.Session, ann, course);
             _courses.AddCourse(db.Session, ann, course);
+            _courses.AddCourse(db.Session, ann, course);
+            Assert.Equal(1, course.NumberOfPeople);
             _courses.DropCourse(db.Session, ann, course);
 
             Assert.Equal(0, course.NumberOfPeople);

@@ -24,6 +24,10 @@ namespace Cactus.Data.Repositories.Classes
 
         public void AddCourse(ISession session, User user, Course course)
         {
+            // Joining a course the user is already in is a no-op, so at most one active join
+            // row is kept per user and course.
+            if (session.Query<JoinCourse>().Any(j => j.Course == course && j.User == user && j.Unjoined == false)) return;
+
             var join = new JoinCourse
             {
                 Id = Guid.NewGuid(),

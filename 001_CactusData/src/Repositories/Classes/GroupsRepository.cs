@@ -299,7 +299,7 @@ namespace Cactus.Data.Repositories.Classes
                 DateTime = DateTimeOffset.UtcNow,
                 User = user,
                 GroupPost = post,
-                EventType = "NewGroupPost",
+                EventType = "NewGroupPostAnswer",
                 EventString = description.Length > 250 ? description.Substring(0, 250) + "..." : description
             };
 

@@ -12,7 +12,7 @@ namespace evvoria.data
 
         public GaussianRandom()
         {
-            _randomNumbersRepository = evvoria.Repositories.RandomNumberRepository.Instance;
+            _randomNumbersRepository = RandomNumberRepository.Instance;
         }
 
         public double NextDouble()

@@ -23,7 +23,7 @@ namespace Cactus.Data.Repositories.Classes
         {
             // SingleOrDefault returns null when no department has this id, and throws if more than
             // one row matches.
-            return (from x in session.Query<Department>() where x.Id == id select x).SingleOrDefault<Department>();
+            return (from x in session.Query<Department>() where x.Id == id select x).SingleOrDefault();
         }
 
         /// <summary>
@@ -37,7 +37,7 @@ namespace Cactus.Data.Repositories.Classes
         {
             // Matches the name exactly and compares the school by entity. It throws if the school
             // holds two departments with the same name, and returns null if there is none.
-            return (from x in session.Query<Department>() where x.Name == departmentName && x.School == school select x).SingleOrDefault<Department>();
+            return (from x in session.Query<Department>() where x.Name == departmentName && x.School == school select x).SingleOrDefault();
         }
 
         /// <summary>

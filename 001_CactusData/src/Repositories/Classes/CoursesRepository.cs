@@ -17,9 +17,7 @@ namespace Cactus.Data.Repositories.Classes
     {
         public List<Course> GetAllCourses(ISession session)
         {
-            List<Course> result = session.Query<Course>().ToList();
-
-            return result;
+            return session.Query<Course>().ToList();
         }
 
         public void AddCourse(ISession session, User user, Course course)
@@ -90,9 +88,7 @@ namespace Cactus.Data.Repositories.Classes
         public List<Course> GetAllCourses(ISession session, User user)
         {
             // Only active joins count; dropped courses stay in the table with Unjoined set.
-            List<Course> result = session.Query<JoinCourse>().Where(j => j.User == user && j.Unjoined == false).Select(j => j.Course).ToList();
-
-            return result;
+            return session.Query<JoinCourse>().Where(j => j.User == user && j.Unjoined == false).Select(j => j.Course).ToList();
         }
 
         public List<Course> GetAllCourses(ISession session, School school)
@@ -103,9 +99,7 @@ namespace Cactus.Data.Repositories.Classes
 
         public List<User> GetPeopleInThisCourse(ISession session, Course course)
         {
-            List<User> result = session.Query<JoinCourse>().Where(j => j.Course == course && j.Unjoined == false).Select(j => j.User).ToList();
-
-            return result;
+            return session.Query<JoinCourse>().Where(j => j.Course == course && j.Unjoined == false).Select(j => j.User).ToList();
         }
 
         /// <summary>

@@ -15,12 +15,9 @@ namespace Cactus.Data.Repositories.Classes
         {
             // Ended follows remain stored with Unfollowed set, so only rows with the flag false
             // count as following.
-            bool result =
-                session.Query<Follow>()
+            return session.Query<Follow>()
                     .Any(
                         f => f.FollowedUser == followed && f.FollowerUser == follower && f.Unfollowed == false);
-
-            return result;
         }
 
 
@@ -169,19 +166,13 @@ namespace Cactus.Data.Repositories.Classes
 
         public List<User> GetFollowers(ISession session, User me)
         {
-            List<User> result =
-                session.Query<Follow>().Where(f => f.FollowedUser == me && f.Unfollowed == false).Select(f => f.FollowerUser)
+            return session.Query<Follow>().Where(f => f.FollowedUser == me && f.Unfollowed == false).Select(f => f.FollowerUser)
                     .ToList();
-
-            return result;
         }
 
         public List<User> GetFolloweds(ISession session, User me)
         {
-            List<User> result =
-                session.Query<Follow>().Where(f => f.FollowerUser == me && f.Unfollowed == false).Select(f => f.FollowedUser).ToList();
-
-            return result;
+            return session.Query<Follow>().Where(f => f.FollowerUser == me && f.Unfollowed == false).Select(f => f.FollowedUser).ToList();
         }
 
         /// <summary>
@@ -189,10 +180,7 @@ namespace Cactus.Data.Repositories.Classes
         /// </summary>
         public List<FollowRequest> GetFollowRequests(ISession session, User user)
         {
-            List<FollowRequest> result =
-                session.Query<FollowRequest>().Where(f => f.FollowedUser == user && f.Answered == false).ToList();
-
-            return result;
+            return session.Query<FollowRequest>().Where(f => f.FollowedUser == user && f.Answered == false).ToList();
         }
 
 

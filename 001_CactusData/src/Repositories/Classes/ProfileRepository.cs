@@ -29,8 +29,7 @@ namespace Cactus.Data.Repositories.Classes
 
             // Single throws when no profile matches the user name, and also when more than one
             // does.
-            Profile result = session.Query<Profile>().Single(p => p.User.UserName == username);
-            return result;
+            return session.Query<Profile>().Single(p => p.User.UserName == username);
         }
 
         /// <summary>
